@@ -1,0 +1,25 @@
+using UnityEngine;
+
+
+namespace TMPro
+{
+    [System.Serializable]
+    public class TMP_DigitValidator : TMP_InputValidator
+    {
+        /// <summary>
+        /// Accepts digits only and appends them at the end whatever pos is. Returning char 0
+        /// rejects the keystroke.
+        /// </summary>
+        public override char Validate(ref string text, ref int pos, char ch)
+        {
+            if (ch >= '0' && ch <= '9')
+            {
+                text += ch;
+                pos += 1;
+                return ch;
+            }
+
+            return (char)0;
+        }
+    }
+}
