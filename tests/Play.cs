@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the example does and plays it through the engine stand-in.</summary>
+static class Play
+{
+    /// <summary>A new game on Level1, built but not yet started: the next frame runs every Start.</summary>
+    public static GlobalVars Level1()
+    {
+        GlobalVars globalVars = Scenes.StartGame();
+        SceneManager.LoadScene("Level1");
+        EngineLoop.Run(1);
+        return globalVars;
+    }
+
+    /// <summary>Holds the keys and buttons for that many frames, then lets go.</summary>
+    public static void Hold(int frames, params string[] keys)
+    {
+        foreach (string key in keys) Input.Hold(key);
+        EngineLoop.Run(frames);
+        Input.ReleaseAll();
+    }
+}
