@@ -70,8 +70,10 @@ public class OverlaySwitch : MonoBehaviour
     }
 
     public void GoToMainMenu() {
-        // Resets carried-over state so the next new game starts fresh.
+        // Resets carried-over state so the next new game starts fresh; paused keeps the level's
+        // OnDestroy handlers from saving HP and ammo over the defaults.
         globalVars.Defaults();
+        globalVars.paused = true;
         gameObject.SetActive(false);
         Time.timeScale = 1f;
         SceneManager.LoadScene("MainMenu");
