@@ -38,7 +38,6 @@ namespace UnityEngine
 
         public override bool Equals(object other) => other is Vector2 v && v == this;
         public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode() << 2;
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Vector3

@@ -74,9 +74,9 @@ public class EnemyTests
         Assert.Single(GameObject.FindGameObjectsWithTag("Projectile"));
         EngineLoop.Run(30);
         Assert.Equal(93, player.hp);
-        EngineLoop.Run(70);
+        EngineLoop.Run(65);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Projectile"));
-        EngineLoop.Run(30);
+        EngineLoop.Run(35);
         Assert.Equal(86, player.hp);
     }
 
