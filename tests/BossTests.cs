@@ -56,18 +56,11 @@ public class BossTests
         Assert.Equal((3, true, false, 1.17f, 50f),
             (scene.stage, shield.GetComponent<Animator>().GetBool("break"), boss.GetComponent<Enemy>().invincible, moveset.fireRate, moveset.range));
 
-        GameObject Shoot(Vector3 at, int damage)
-        {
-            GameObject bullet = Object.Instantiate(gun.bulletPrefab, at, Quaternion.identity);
-            bullet.GetComponent<Bullet>().damage = damage;
-            EngineLoop.Run(1);
-            return bullet;
-        }
-        Assert.False(EngineLoop.Holds(Shoot(shield.transform.position, 13)));
+        Assert.False(EngineLoop.Holds(Play.Bullet(shield.transform.position, 13)));
         Assert.Single(GameObject.FindGameObjectsWithTag("Dissolve"));
 
-        GameObject stray = Shoot(new Vector3(-30, -30), 1);
-        Shoot(boss.transform.position, 400);
+        GameObject stray = Play.Bullet(new Vector3(-30, -30), 1);
+        Play.Bullet(boss.transform.position, 400);
         Vector3 playerAt = player.transform.position;
         float gunAngle = gun.GetComponent<Rigidbody2D>().rotation;
         Input.mousePosition = new Vector3(700, 300);

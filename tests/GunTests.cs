@@ -105,24 +105,16 @@ public class GunTests
         Play.Level1();
         EngineLoop.Run(1);
         var imp = Object.FindObjectOfType<Enemy>();
-        GameObject prefab = Object.FindObjectOfType<GunHandler>().bulletPrefab;
-        prefab.GetComponent<Bullet>().hitEffect.tag = "HitEffect";
-        GameObject Shoot(Vector3 at, int damage)
-        {
-            GameObject bullet = Object.Instantiate(prefab, at, Quaternion.identity);
-            bullet.GetComponent<Bullet>().damage = damage;
-            EngineLoop.Run(1);
-            return bullet;
-        }
+        Object.FindObjectOfType<GunHandler>().bulletPrefab.GetComponent<Bullet>().hitEffect.tag = "HitEffect";
 
-        Assert.False(EngineLoop.Holds(Shoot(imp.transform.position, 13)));
+        Assert.False(EngineLoop.Holds(Play.Bullet(imp.transform.position, 13)));
         Assert.Equal(17, imp.hp);
         Assert.Equal(Color.red, imp.GetComponent<SpriteRenderer>().color);
         Assert.Single(GameObject.FindGameObjectsWithTag("HitEffect"));
 
-        var passing = new[] { Shoot(Object.FindObjectOfType<PlayerController>().transform.position, 13), Shoot(new Vector3(-3, -3), 1), Shoot(new Vector3(-3, -3), 1) };
+        var passing = new[] { Play.Bullet(Object.FindObjectOfType<PlayerController>().transform.position, 13), Play.Bullet(new Vector3(-3, -3), 1), Play.Bullet(new Vector3(-3, -3), 1) };
         Assert.All(passing, b => Assert.True(EngineLoop.Holds(b)));
-        Shoot(imp.transform.position, 20);
+        Play.Bullet(imp.transform.position, 20);
         Assert.False(EngineLoop.Holds(imp.gameObject));
         EngineLoop.Run(500);
         Assert.DoesNotContain(passing, EngineLoop.Holds);
@@ -134,18 +126,14 @@ public class GunTests
         Play.Level1();
         EngineLoop.Run(1);
         var imp = Object.FindObjectOfType<Enemy>();
-        GameObject prefab = Object.FindObjectOfType<GunHandler>().bulletPrefab;
         imp.invincible = true;
-        GameObject bullet = Object.Instantiate(prefab, imp.transform.position, Quaternion.identity);
-        bullet.GetComponent<Bullet>().damage = 50;
-        EngineLoop.Run(1);
+        GameObject bullet = Play.Bullet(imp.transform.position, 50);
         Assert.Equal((30, Color.white), (imp.hp, imp.GetComponent<SpriteRenderer>().color));
         Assert.True(EngineLoop.Holds(bullet));
 
         imp.invincible = false;
         imp.gameObject.name = "Lord Midnight";
-        Object.Instantiate(bullet, imp.transform.position, Quaternion.identity);
-        EngineLoop.Run(1);
+        Play.Bullet(imp.transform.position, 50);
         Assert.True(imp.hp <= 0);
         Assert.True(EngineLoop.Holds(imp.gameObject));
     }

@@ -22,4 +22,13 @@ static class Play
         EngineLoop.Run(frames);
         Input.ReleaseAll();
     }
+
+    /// <summary>Puts a copy of the gun's bullet there with that damage, and runs the frame in which it meets what is there.</summary>
+    public static GameObject Bullet(Vector3 at, int damage)
+    {
+        GameObject bullet = Object.Instantiate(Object.FindObjectOfType<GunHandler>().bulletPrefab, at, Quaternion.identity);
+        bullet.GetComponent<Bullet>().damage = damage;
+        EngineLoop.Run(1);
+        return bullet;
+    }
 }
