@@ -11,7 +11,6 @@ public class BossTests
     public void J18_BossFight()
     {
         GlobalVars globalVars = Play.Level1();
-        EngineLoop.Run(1);
         var player = Object.FindObjectOfType<PlayerController>();
         var gun = Object.FindObjectOfType<GunHandler>();
         var trigger = Tagged("BossTrigger", typeof(BossTrigger), typeof(BoxCollider2D));

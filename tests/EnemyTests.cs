@@ -9,7 +9,6 @@ public class EnemyTests
     public void J07_EnemyMelee()
     {
         Play.Level1();
-        EngineLoop.Run(1);
         var player = Object.FindObjectOfType<PlayerController>();
         var imp = Object.FindObjectOfType<Enemy>();
         imp.transform.position = player.transform.position;
@@ -30,7 +29,6 @@ public class EnemyTests
     public void J08_ImpChase()
     {
         Play.Level1();
-        EngineLoop.Run(1);
         var imp = Object.FindObjectOfType<Enemy>();
         Transform player = Object.FindObjectOfType<PlayerController>().transform;
         var wall = new GameObject("Wall", typeof(BoxCollider2D));
@@ -52,7 +50,6 @@ public class EnemyTests
     public void J09_TurretAttack()
     {
         Play.Level1();
-        EngineLoop.Run(1);
         var player = Object.FindObjectOfType<PlayerController>();
         var projectile = EngineLoop.Prefab("Fireball", typeof(FireProjectile), typeof(Rigidbody2D), typeof(BoxCollider2D));
         projectile.tag = "Projectile";

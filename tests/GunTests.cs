@@ -49,7 +49,7 @@ public class GunTests
     [Fact]
     public void NoShotWithoutAmmoOrWhilePaused()
     {
-        GlobalVars globalVars = Play.Level1();
+        GlobalVars globalVars = Play.Level1(start: false);
         globalVars.rifleAmmo = 0;
         EngineLoop.Run(1);
         var gun = Object.FindObjectOfType<GunHandler>();
@@ -103,7 +103,6 @@ public class GunTests
     public void J06_Bullets()
     {
         Play.Level1();
-        EngineLoop.Run(1);
         var imp = Object.FindObjectOfType<Enemy>();
         Object.FindObjectOfType<GunHandler>().bulletPrefab.GetComponent<Bullet>().hitEffect.tag = "HitEffect";
 
@@ -124,7 +123,6 @@ public class GunTests
     public void InvincibleEnemyAndBossOutliveBullets()
     {
         Play.Level1();
-        EngineLoop.Run(1);
         var imp = Object.FindObjectOfType<Enemy>();
         imp.invincible = true;
         GameObject bullet = Play.Bullet(imp.transform.position, 50);

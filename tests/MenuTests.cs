@@ -31,7 +31,6 @@ public class MenuTests
     public void J16_PauseMenu()
     {
         GlobalVars globalVars = Play.Level1();
-        EngineLoop.Run(1);
         var pauseMenu = Object.FindObjectOfType<PauseMenu>();
         void AssertPaused(bool paused)
         {

@@ -6,12 +6,12 @@ using UnityEngine.SceneManagement;
 /// <summary>Starts the game as the example does and plays it through the engine stand-in.</summary>
 static class Play
 {
-    /// <summary>A new game on Level1, built but not yet started: the next frame runs every Start.</summary>
-    public static GlobalVars Level1()
+    /// <summary>A new game on Level1, started; or only built, for the next frame to run every Start.</summary>
+    public static GlobalVars Level1(bool start = true)
     {
         GlobalVars globalVars = Scenes.StartGame();
         SceneManager.LoadScene("Level1");
-        EngineLoop.Run(1);
+        EngineLoop.Run(start ? 2 : 1);
         return globalVars;
     }
 

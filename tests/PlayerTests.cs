@@ -9,7 +9,7 @@ public class PlayerTests
     [Fact]
     public void J02_WalkAndRun()
     {
-        GlobalVars globalVars = Play.Level1();
+        GlobalVars globalVars = Play.Level1(start: false);
         globalVars.playerHP = 70;
         globalVars.playerSpeed = 4;
         globalVars.playerReach = 2;
@@ -45,7 +45,6 @@ public class PlayerTests
     public void J03_Death()
     {
         GlobalVars globalVars = Play.Level1();
-        EngineLoop.Run(1);
         globalVars.playerHP = 40;
         DeathSplash Die()
         {
@@ -70,7 +69,6 @@ public class PlayerTests
     public void J12_Pickups()
     {
         Play.Level1();
-        EngineLoop.Run(1);
         var player = Object.FindObjectOfType<PlayerController>();
         var pack = new GameObject("HealthPack", typeof(HealthPack), typeof(SpriteRenderer), typeof(AudioSource));
         pack.transform.position = new Vector3(0, 1);
@@ -98,7 +96,7 @@ public class PlayerTests
     public void J13_Hud()
     {
         Play.Level1();
-        EngineLoop.Run(2);
+        EngineLoop.Run(1);
         var health = Object.FindObjectOfType<HealthCounter>().GetComponent<TMP_Text>();
         var ammo = Object.FindObjectOfType<AmmoCounter>().GetComponent<TMP_Text>();
         Assert.Equal(("Health:\n100", "PISTOL:\n34"), (health.text, ammo.text));
@@ -113,7 +111,6 @@ public class PlayerTests
     public void J14_Checkpoints()
     {
         Play.Level1();
-        EngineLoop.Run(1);
         Transform player = Object.FindObjectOfType<PlayerController>().transform;
         foreach ((string tag, float y) in new[] { ("Checkpoint", 0f), ("FallDetector", -6f) })
         {
@@ -132,7 +129,6 @@ public class PlayerTests
     public void J15_NextLevelAndCarryOver()
     {
         GlobalVars globalVars = Play.Level1();
-        EngineLoop.Run(1);
         var player = Object.FindObjectOfType<PlayerController>();
         player.hp = 64;
         Play.Hold(1, "Fire1");
@@ -154,7 +150,6 @@ public class PlayerTests
     public void NoCarryOverAfterDeathOrRestartFromPause()
     {
         GlobalVars globalVars = Play.Level1();
-        EngineLoop.Run(1);
         void Spend()
         {
             Object.FindObjectOfType<PlayerController>().hp = 50;
@@ -179,7 +174,6 @@ public class PlayerTests
     public void J21_DebugKeys()
     {
         Play.Level1();
-        EngineLoop.Run(1);
         var player = Object.FindObjectOfType<PlayerController>();
         var gun = Object.FindObjectOfType<GunHandler>();
         int[] Ammo() => new[] { "Alpha1", "Alpha2", "Alpha3" }.Select(key => { Play.Hold(1, key); return gun.GetCurrentAmmo(); }).ToArray();
