@@ -60,12 +60,12 @@ public class Enemy : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Any contact ending clears the flag, even from an object other than the player.
-    /// </summary>
-    void OnCollisionExit2D()
+    void OnCollisionExit2D(Collision2D collision)
     {
-        touchingPlayer = false;
+        if (collision.gameObject == player)
+        {
+            touchingPlayer = false;
+        }
     }
 
     IEnumerator HitDelay()

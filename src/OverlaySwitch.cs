@@ -63,6 +63,9 @@ public class OverlaySwitch : MonoBehaviour
     }
 
     public void RestartLevel() {
+        // paused keeps the level's OnDestroy handlers from saving HP and ammo over the values from
+        // level start.
+        globalVars.paused = true;
         gameObject.SetActive(false);
         Scene scene = SceneManager.GetActiveScene();
         Time.timeScale = 1f;

@@ -57,8 +57,10 @@ public class PauseMenu : MonoBehaviour
     }
 
     public void RestartLevel() {
-        // timeScale persists across scene loads, so it is set back to 1 before reloading. A reload
-        // while paused keeps the HP and ammo from level start.
+        // timeScale persists across scene loads, so it is set back to 1 before reloading. paused
+        // keeps the level's OnDestroy handlers from saving HP and ammo, so the reload starts with
+        // the values from level start.
+        globalVars.paused = true;
         gameObject.SetActive(false);
         Scene scene = SceneManager.GetActiveScene();
         Time.timeScale = 1f;

@@ -14,7 +14,11 @@ public class EnemyTests
         imp.transform.position = player.transform.position;
         EngineLoop.Run(2);
         Assert.Equal(90, player.hp);
-        EngineLoop.Run(45);
+        var crate = new GameObject("Crate", typeof(BoxCollider2D));
+        crate.transform.position = imp.transform.position;
+        EngineLoop.Run(1);
+        crate.SetActive(false);
+        EngineLoop.Run(44);
         Assert.Equal(90, player.hp);
         EngineLoop.Run(10);
         Assert.Equal(80, player.hp);

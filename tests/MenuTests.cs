@@ -45,8 +45,9 @@ public class MenuTests
         pauseMenu.Continue();
         AssertPaused(false);
 
+        Object.FindObjectOfType<PlayerController>().hp = 50;
         Play.Hold(1, "R");
-        Assert.Equal("Level1", Scene);
+        Assert.Equal(("Level1", 100), (Scene, globalVars.playerHP));
         Assert.False(EngineLoop.Holds(pauseMenu.gameObject));
         globalVars.pistolAmmo = 2;
         EngineLoop.Run(1);
@@ -79,8 +80,9 @@ public class MenuTests
         overlaySwitch.Continue();
         Assert.Equal((false, true), (overlay.activeSelf, overlaySwitch.GetComponent<AudioSource>().isPlaying));
 
+        Object.FindObjectOfType<PlayerController>().hp = 50;
         Play.Hold(1, "R");
-        Assert.Equal("Level1", Scene);
+        Assert.Equal(("Level1", 100), (Scene, globalVars.playerHP));
         Assert.False(EngineLoop.Holds(overlaySwitch.gameObject));
         globalVars.pistolAmmo = 2;
         AddOverlaySwitch().GoToMainMenu();
