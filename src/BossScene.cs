@@ -64,9 +64,8 @@ public class BossScene : MonoBehaviour
 
     private void BossSceneCurtainDrops()
     {
-        // This loop runs to completion within one frame, growing the size by 0.3 per pass; the
-        // started coroutines only wait and do not pace the zoom.
-        while (player.GetComponentInChildren<Camera>().orthographicSize < 10)
+        // Each pass grows the size by 0.3; ZoomEnum runs the next pass 0.25 s later.
+        if (player.GetComponentInChildren<Camera>().orthographicSize < 10)
         {
             player.GetComponentInChildren<Camera>().orthographicSize = player.GetComponentInChildren<Camera>().orthographicSize + 0.3f;
             StartCoroutine(ZoomEnum());
@@ -144,7 +143,7 @@ public class BossScene : MonoBehaviour
     {
         yield return new WaitForSeconds(0.25f);
 
-        
+        BossSceneCurtainDrops();
     }
 
     IEnumerator WaitForStage1(float delay)

@@ -3,8 +3,8 @@ using UnityEngine;
 public class TheBossCaresAboutMe : MonoBehaviour
 {
     BossScene bossScene;
-    // Start is called before the first frame update
-    void Start()
+    // Awake runs when the minion is created, so one destroyed before its first frame is counted too.
+    void Awake()
     {
         bossScene = GameObject.FindGameObjectWithTag("BossSceneManager").GetComponent<BossScene>();
     }

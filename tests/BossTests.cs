@@ -38,13 +38,14 @@ public class BossTests
 
         player.transform.position = trigger.transform.position;
         EngineLoop.Run(1);
-        Assert.True(player.GetComponent<Camera>().orthographicSize >= 10);
         Assert.True(boss.activeSelf);
         EngineLoop.Run(140);
         Assert.Equal(0, scene.stage);
         EngineLoop.Run(20);
         Assert.Equal((1, new Vector2(12, 128), true, new Vector2(12, 128)),
             (scene.stage, (Vector2)boss.transform.position, moveset.canShoot, (Vector2)wave1Group.transform.position));
+        EngineLoop.Run(50);
+        Assert.True(player.GetComponent<Camera>().orthographicSize >= 10);
 
         foreach (GameObject minion in wave1) Object.Destroy(minion);
         EngineLoop.Run(2);
