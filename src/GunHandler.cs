@@ -200,7 +200,7 @@ public class GunHandler : MonoBehaviour
         }
         // Source 0 is the pistol, 1 the shotgun and 2 the rifle, so the AudioSource components
         // must stay in that order.
-        AudioSource.PlayClipAtPoint(audioSources[(int) currentGun - 1].clip, transform.position);
+        AudioSource.PlayClipAtPoint(audioSources[currentGun - 1].clip, transform.position);
         canShoot = false;
         StartCoroutine(ShootDelay());
     }

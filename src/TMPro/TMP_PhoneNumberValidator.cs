@@ -145,7 +145,7 @@ namespace TMPro
             }
 
             // At length 14 or more nothing is appended, though the digit is still returned.
-            return (char)ch;
+            return ch;
         }
 
     }
