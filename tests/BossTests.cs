@@ -8,7 +8,7 @@ public class BossTests
     static GameObject Tagged(string tag, params System.Type[] components) => new GameObject(tag, components) { tag = tag };
 
     [Fact]
-    public void J18_BossFight()
+    public void BossFight()
     {
         GlobalVars globalVars = Play.Level1();
         var player = Object.FindObjectOfType<PlayerController>();

@@ -6,7 +6,7 @@ using Xunit;
 public class EnemyTests
 {
     [Fact]
-    public void J07_EnemyMelee()
+    public void EnemyMelee()
     {
         Play.Level1();
         var player = Object.FindObjectOfType<PlayerController>();
@@ -30,7 +30,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J08_ImpChase()
+    public void ImpChase()
     {
         Play.Level1();
         var imp = Object.FindObjectOfType<Enemy>();
@@ -51,7 +51,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J09_TurretAttack()
+    public void TurretAttack()
     {
         Play.Level1();
         var player = Object.FindObjectOfType<PlayerController>();
@@ -82,7 +82,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J10_Patrols()
+    public void Patrols()
     {
         Scenes.StartGame();
         Vector2 a = new Vector2(0, 0), b = new Vector2(1, 0), c = new Vector2(1, 1), d = new Vector2(0, 1);
@@ -114,7 +114,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void J11_Spawners()
+    public void Spawners()
     {
         EngineLoop.Reset();
         GameObject Prefab(string tag)

@@ -13,7 +13,7 @@ public class GunTests
     }
 
     [Fact]
-    public void J04_Guns()
+    public void Guns()
     {
         Play.Level1();
         var gun = Object.FindObjectOfType<GunHandler>();
@@ -65,7 +65,7 @@ public class GunTests
     }
 
     [Fact]
-    public void J05_StandaloneGun()
+    public void StandaloneGun()
     {
         EngineLoop.Reset();
         var bullet = EngineLoop.Prefab("Bullet", typeof(Bullet), typeof(Rigidbody2D));
@@ -100,7 +100,7 @@ public class GunTests
     }
 
     [Fact]
-    public void J06_Bullets()
+    public void Bullets()
     {
         Play.Level1();
         var imp = Object.FindObjectOfType<Enemy>();

@@ -9,7 +9,7 @@ public class MenuTests
     static string Scene => SceneManager.GetActiveScene().name;
 
     [Fact]
-    public void J01_MainMenu()
+    public void MainMenu()
     {
         Scenes.StartGame();
         void Click(System.Action<TitleScreen> button, string scene)
@@ -28,7 +28,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J16_PauseMenu()
+    public void PauseMenu()
     {
         GlobalVars globalVars = Play.Level1();
         var pauseMenu = Object.FindObjectOfType<PauseMenu>();
@@ -58,7 +58,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J17_Overlay()
+    public void Overlay()
     {
         GlobalVars globalVars = Play.Level1();
         OverlaySwitch AddOverlaySwitch()
@@ -91,7 +91,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J19_InputValidators()
+    public void InputValidators()
     {
         string text = "";
         int pos = 0;
@@ -118,7 +118,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J20_DropdownSample()
+    public void DropdownSample()
     {
         EngineLoop.Reset();
         var sampleObject = new GameObject("DropdownSample", typeof(DropdownSample), typeof(TextMeshProUGUI), typeof(TMP_Dropdown), typeof(TMP_Dropdown));

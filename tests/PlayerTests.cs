@@ -7,7 +7,7 @@ using Xunit;
 public class PlayerTests
 {
     [Fact]
-    public void J02_WalkAndRun()
+    public void WalkAndRun()
     {
         GlobalVars globalVars = Play.Level1(start: false);
         globalVars.playerHP = 70;
@@ -42,7 +42,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J03_Death()
+    public void Death()
     {
         GlobalVars globalVars = Play.Level1();
         globalVars.playerHP = 40;
@@ -66,7 +66,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J12_Pickups()
+    public void Pickups()
     {
         Play.Level1();
         var player = Object.FindObjectOfType<PlayerController>();
@@ -93,7 +93,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J13_Hud()
+    public void Hud()
     {
         Play.Level1();
         EngineLoop.Run(1);
@@ -108,7 +108,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J14_Checkpoints()
+    public void Checkpoints()
     {
         Play.Level1();
         Transform player = Object.FindObjectOfType<PlayerController>().transform;
@@ -126,7 +126,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J15_NextLevelAndCarryOver()
+    public void NextLevelAndCarryOver()
     {
         GlobalVars globalVars = Play.Level1();
         var player = Object.FindObjectOfType<PlayerController>();
@@ -171,7 +171,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void J21_DebugKeys()
+    public void DebugKeys()
     {
         Play.Level1();
         var player = Object.FindObjectOfType<PlayerController>();
